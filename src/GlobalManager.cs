@@ -22,7 +22,7 @@ public class GlobalManager : SimpleSingleton<GlobalManager>
     /// </summary>
     public bool useEffect {
         get {
-            return !DeviceManager.instance.isLowerDevice;
+            return !DeviceManager.Instance.isLowerDevice;
         }
     }
 

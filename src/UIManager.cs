@@ -50,9 +50,8 @@ public class UIManager : SimpleSingleton<UIManager>
             return go;
         }
         MyTools.BindChild(parent, go);
-        // Only layers whose numeric value lies from Window to Alert inclusive reach
-        // CloseOtherView.
-        if((int)layer >= (int)EUILayer.Window && (int)layer <= (int)EUILayer.Alert)
+        // Only the panel layers, Panel1 to Panel9 inclusive, reach CloseOtherView.
+        if((int)layer >= (int)EUILayer.Panel1 && (int)layer <= (int)EUILayer.Panel9)
         {
             CloseOtherView(go, layer);
         }

@@ -194,7 +194,7 @@ public class UnitMap : MonoBehaviour
             return;
         }
         // Dragging across tiles counts only after a PointDown has begun a fill.
-        if(MapControl.Instance.fstate == FillState.None)
+        if(MapControl.Instance.fstate == FillState.Null)
         {
             return;
         }
