@@ -138,6 +138,6 @@ namespace DG.Tweening
         public static Tweener DOSizeDelta(this RectTransform tr, Vector2 to, float duration) =>
             DOTween.To(tr, duration, () => { Vector2 a = tr.sizeDelta; return p => tr.sizeDelta = new Vector2(a.x + (to.x - a.x) * p, a.y + (to.y - a.y) * p); });
 
-        public static int DOKill(this Component target) => DOTween.active.RemoveAll(t => t.target == target);
+        public static int DOKill(this Component target) => DOTween.active.RemoveAll(t => ReferenceEquals(t.target, target));
     }
 }
