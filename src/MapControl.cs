@@ -56,14 +56,15 @@ public class MapControl : MonoSingleton<MapControl>
         mapping = true;
         units.Clear();
 
-        foreach (GameObject go in unitPool)
-        {
-            go.GetComponent<UnitMap>().Reset();
-        }
         LoadManager.Instance.SetSeedActive(false, 0, unitPool);
         while (unitPool.Count < map.path.Length)
         {
             unitPool.Add(LoadManager.Instance.LoadObj(gridParent, unitPrefab, false));
+        }
+        // Tiles left over bring their overlays back from the shared parents; SetData resets the rest.
+        for (int i = map.path.Length; i < unitPool.Count; i++)
+        {
+            unitPool[i].GetComponent<UnitMap>().Reset();
         }
         // Tiles are made row by row; the solution then lists them in the path's order.
         List<int> cells = new List<int>(map.path);
