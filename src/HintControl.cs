@@ -17,6 +17,7 @@ public class HintControl : MonoSingleton<HintControl>
         text.text = _str;
         // The fade-out begins durTime after the call, so the hint ends at durTime + 0.5 s (2.5 s
         // by default).
+        cg.DOKill();
         cg.alpha = 0;
         cg.DOFade(1,0.5f);
         cg.DOFade(0,0.5f).SetDelay(durTime);

@@ -39,6 +39,11 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 
     protected virtual void OnDestroy()
     {
+        // Only the current instance clears the singleton; a destroyed duplicate leaves it alone.
+        if (s_Instance != this)
+        {
+            return;
+        }
         if (s_Instance)
         {
             // Destroys the component only, not its GameObject.

@@ -30,6 +30,14 @@ public class UIManager : SimpleSingleton<UIManager>
     public T Open<T>(string uiPath, EUILayer layer, Transform parent, CreatCB cb) where T : MonoBehaviour
     {
         GameObject goParent = Open(uiPath, parent, layer);
+        if(goParent == null)
+        {
+            return null;
+        }
+        if(cb != null)
+        {
+            cb(goParent);
+        }
         T t = goParent.GetComponent<T>();
         return t;
     }

@@ -52,7 +52,19 @@ public class ScriptTests
         Assert.True(c == null);
 
         Assert.Null(ui.Open("Prefabs/UI/Missing", parent, EUILayer.MainUI));
+        Assert.Null(ui.Open<UIBase>("Prefabs/UI/Missing", EUILayer.MainUI, parent, null));
         Assert.False(ui.IsOpening("Prefabs/UI/Missing"));
+    }
+
+    [Fact]
+    public void DestroyingAnOlderSingletonKeepsTheNewest()
+    {
+        HintControl older = new GameObject("Older").AddComponent<HintControl>();
+        HintControl newer = new GameObject("Newer").AddComponent<HintControl>();
+        UnityEngine.Object.Destroy(older.gameObject);
+        Assert.Same(newer, HintControl.Instance);
+        Assert.True(newer);
+        UnityEngine.Object.Destroy(newer.gameObject);
     }
 
     [Fact]
