@@ -16,13 +16,13 @@ public class LevelItem : MonoBehaviour
     {
         level = _level;
         nameText.text = _name;
-        if (_level > SimpleSingleton<GlobalManager>.Instance.level)
+        if (_level > GlobalManager.Instance.level)
         {
             cg.alpha = 0.5f;
             return;
         }
         cg.alpha = 1f;
-        if (_level < SimpleSingleton<GlobalManager>.Instance.level)
+        if (_level < GlobalManager.Instance.level)
         {
             progressText.text = "30 / 30";
         }
@@ -30,27 +30,27 @@ public class LevelItem : MonoBehaviour
         {
             // The current level shows idxinLevel minus one as finished stages, so an idxinLevel of
             // 5 reads "4 / 30".
-            progressText.text = (SimpleSingleton<GlobalManager>.Instance.idxinLevel-1) + " / 30";
+            progressText.text = (GlobalManager.Instance.idxinLevel-1) + " / 30";
            
         }
     }
     public void ClickAction()
     {
-        MonoSingleton<AudioManager>.Instance.PlaySound(MonoSingleton<AudioManager>.Instance.clickClip);
+        AudioManager.Instance.PlaySound(AudioManager.Instance.clickClip);
         // Locked items are told apart only by the alpha set in SetData, so any alpha below 1
         // counts as locked here.
         if (cg.alpha < 1)
         {
             // Above MaxLevel reads as not open yet; otherwise the level exists but the player's
             // level is too low.
-            if (level > MonoSingleton<MapControl>.Instance.MaxLevel)
+            if (level > MapControl.Instance.MaxLevel)
             {
-                MonoSingleton<HintControl>.Instance.DisplayHint("暂未开放!");
+                HintControl.Instance.DisplayHint("暂未开放!");
             }
             else
             {
                 
-                MonoSingleton<HintControl>.Instance.DisplayHint("等级不足!");
+                HintControl.Instance.DisplayHint("等级不足!");
             }
            
             return;
@@ -59,7 +59,7 @@ public class LevelItem : MonoBehaviour
         {
             return;
         }
-        MonoSingleton<LevelUIControl>.Instance.DisplaySecondLevel(level);
+        LevelUIControl.Instance.DisplaySecondLevel(level);
     }
     public bool vaild = true;
 }

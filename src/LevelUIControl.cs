@@ -32,10 +32,10 @@ public class LevelUIControl : MonoSingleton<LevelUIControl>
         int count = 20;
         // LoadSeed fills the levels list that the loop indexes, so it must run first; levelNames
         // needs at least 20 entries.
-        SimpleSingleton<LoadManager>.Instance.LoadSeed(levels, totalLevelGrid, count,levelPrefab, true);
+        LoadManager.Instance.LoadSeed(levels, totalLevelGrid, count,levelPrefab, true);
         for (int i = 0; i < count; i++)
         {
-            levels[i].GetComponent<LevelItem>().SetData(i+1, SimpleSingleton<GlobalManager>.Instance.levelNames[i]);
+            levels[i].GetComponent<LevelItem>().SetData(i+1, GlobalManager.Instance.levelNames[i]);
         }
     }
   
@@ -47,7 +47,7 @@ public class LevelUIControl : MonoSingleton<LevelUIControl>
         secondLevelTran.gameObject.SetActive(true);
 
         int count = 30;
-        SimpleSingleton<LoadManager>.Instance.LoadSeed(secondLevels, secondLevelGrid,30,secondLevelPrefab, true);
+        LoadManager.Instance.LoadSeed(secondLevels, secondLevelGrid,30,secondLevelPrefab, true);
         for (int i = 0; i < count; i++)
         {
             Sprite sp = null;
@@ -67,7 +67,7 @@ public class LevelUIControl : MonoSingleton<LevelUIControl>
         }
         // The header item uses the same SetData, so its progress text and dimming follow the
         // global level.
-        displayLevelItem.SetData(_level, SimpleSingleton<GlobalManager>.Instance.levelNames[_level-1]);
+        displayLevelItem.SetData(_level, GlobalManager.Instance.levelNames[_level-1]);
     }
  
     /// <summary>
@@ -77,7 +77,7 @@ public class LevelUIControl : MonoSingleton<LevelUIControl>
     {
         totalLevelTran.gameObject.SetActive(true);
         secondLevelTran.gameObject.SetActive(false);
-        MonoSingleton<AudioManager>.Instance.PlaySound(MonoSingleton<AudioManager>.Instance.clickClip);
+        AudioManager.Instance.PlaySound(AudioManager.Instance.clickClip);
     }
 
     /// <summary>
@@ -87,7 +87,7 @@ public class LevelUIControl : MonoSingleton<LevelUIControl>
     {
         cg.alpha = 0f;
         cg.blocksRaycasts = false;
-        MonoSingleton<UIControl>.Instance.DisplayMap();
-        MonoSingleton<AudioManager>.Instance.PlaySound(MonoSingleton<AudioManager>.Instance.clickClip);
+        UIControl.Instance.DisplayMap();
+        AudioManager.Instance.PlaySound(AudioManager.Instance.clickClip);
     }
 }

@@ -109,7 +109,7 @@ public class LoadManager : SimpleSingleton<LoadManager> {
         }
 
         for (int i = 0; i < _count; i++) {
-            var go = SimpleSingleton<LoadManager>.Instance.LoadObj(path, null, isActive);
+            var go = LoadManager.Instance.LoadObj(path, null, isActive);
             list.Add(go);
             var ts = new int[3];
             ts[0] = ts[1] = ts[2] = 0;
