@@ -47,7 +47,7 @@ public class LevelUIControl : MonoSingleton<LevelUIControl>
         secondLevelTran.gameObject.SetActive(true);
 
         int count = 30;
-        LoadManager.Instance.LoadSeed(secondLevels, secondLevelGrid,30,secondLevelPrefab, true);
+        LoadManager.Instance.LoadSeed(secondLevels, secondLevelGrid,count,secondLevelPrefab, true);
         for (int i = 0; i < count; i++)
         {
             Sprite sp = null;

@@ -71,9 +71,7 @@ public class LoadManager : SimpleSingleton<LoadManager> {
 
     public GameObject LoadObj(Transform parent, string path, LoadEndCallBack _lecb = null, bool isActive = true) {
         var go = LoadObj(path, _lecb, isActive);
-        var ts = new int[3];
-        ts[0] = ts[1] = ts[2] = 0;
-        MyTools.BindChild(parent, go, ts, false);
+        MyTools.BindChild(parent, go, new int[3], false);
         return go;
     }
 
@@ -81,9 +79,7 @@ public class LoadManager : SimpleSingleton<LoadManager> {
         GameObject go = GameObject.Instantiate(prefab);
         go.SetActive(isActive);
 
-        var ts = new int[3];
-        ts[0] = ts[1] = ts[2] = 0;
-        MyTools.BindChild(parent, go, ts, false);
+        MyTools.BindChild(parent, go, new int[3], false);
 
         return go;
     }
@@ -111,9 +107,7 @@ public class LoadManager : SimpleSingleton<LoadManager> {
         for (int i = 0; i < _count; i++) {
             var go = LoadManager.Instance.LoadObj(path, null, isActive);
             list.Add(go);
-            var ts = new int[3];
-            ts[0] = ts[1] = ts[2] = 0;
-            MyTools.BindChild(parent, go, ts, false);
+            MyTools.BindChild(parent, go, new int[3], false);
         }
     }
 

@@ -38,8 +38,7 @@ public class UIManager : SimpleSingleton<UIManager>
         {
             cb(goParent);
         }
-        T t = goParent.GetComponent<T>();
-        return t;
+        return goParent.GetComponent<T>();
     }
     public GameObject Open(string uiPath, Transform parent, EUILayer layer)
     {
@@ -59,7 +58,7 @@ public class UIManager : SimpleSingleton<UIManager>
         }
         MyTools.BindChild(parent, go);
         // Only the panel layers, Panel1 to Panel9 inclusive, reach CloseOtherView.
-        if((int)layer >= (int)EUILayer.Panel1 && (int)layer <= (int)EUILayer.Panel9)
+        if(layer >= EUILayer.Panel1 && layer <= EUILayer.Panel9)
         {
             CloseOtherView(go, layer);
         }
@@ -112,7 +111,7 @@ public class UIManager : SimpleSingleton<UIManager>
         GameObject.Destroy(go);
     }
     //隐藏UI
-    public void   Hide(string uiPath)
+    public void Hide(string uiPath)
     {
         GameObject go = null;
         if(!UIDic.TryGetValue(uiPath,out go))
@@ -126,7 +125,8 @@ public class UIManager : SimpleSingleton<UIManager>
         }
         // The entry stays cached, so IsOpening stays true. When SetCG(0) reports success, the
         // object stays active.
-        UIBase uiBase = go.GetComponent<UIBase>();        if(uiBase == null || !uiBase.SetCG(0))
+        UIBase uiBase = go.GetComponent<UIBase>();
+        if(uiBase == null || !uiBase.SetCG(0))
         {
             go.SetActive(false);
         }
