@@ -71,7 +71,7 @@ public class LoadManager : SimpleSingleton<LoadManager> {
 
     public GameObject LoadObj(Transform parent, string path, LoadEndCallBack _lecb = null, bool isActive = true) {
         var go = LoadObj(path, _lecb, isActive);
-        MyTools.BindChild(parent, go, new int[3], false);
+        MyTools.BindChild(parent, go);
         return go;
     }
 
@@ -79,7 +79,7 @@ public class LoadManager : SimpleSingleton<LoadManager> {
         GameObject go = GameObject.Instantiate(prefab);
         go.SetActive(isActive);
 
-        MyTools.BindChild(parent, go, new int[3], false);
+        MyTools.BindChild(parent, go);
 
         return go;
     }
@@ -107,7 +107,7 @@ public class LoadManager : SimpleSingleton<LoadManager> {
         for (int i = 0; i < _count; i++) {
             var go = LoadManager.Instance.LoadObj(path, null, isActive);
             list.Add(go);
-            MyTools.BindChild(parent, go, new int[3], false);
+            MyTools.BindChild(parent, go);
         }
     }
 
